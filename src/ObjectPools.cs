@@ -80,7 +80,7 @@ public class ObjectPools : MonoBehaviour
 	/// <summary>
 	/// 创建物体
 	/// </summary>
-	private TObject _CreateObject(ObjectType objectType, TData objectData = null, int createCnt = 1)
+	private TObject _CreateObject(ObjectType objectType, TObjectData objectData = null, int createCnt = 1)
     {
 		TObject tObject = null;
 		// A null data maps to member id 0, so every id-less request shares one bucket.
@@ -149,7 +149,7 @@ public class ObjectPools : MonoBehaviour
 	/// <summary>
 	/// 获取显示物体
 	/// </summary>
-	public TObject ShowObject(ObjectType objectType, TData objectData = null)
+	public TObject ShowObject(ObjectType objectType, TObjectData objectData = null)
 	{
 		// An empty bucket makes a new object, so ShowObject always returns a fresh or reused
 		// instance unless creation fails.
@@ -161,7 +161,7 @@ public class ObjectPools : MonoBehaviour
     /// <summary>
     /// 获取隐藏的物体
     /// </summary>
-    public TObject GetDeactiveTObject(ObjectType objectType, TData objectData)
+    public TObject GetDeactiveTObject(ObjectType objectType, TObjectData objectData)
 	{
 		int memberID = objectData != null ? objectData.id : 0;
         if (!m_objectPools.ContainsKey(objectType))

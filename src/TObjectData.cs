@@ -5,6 +5,9 @@ using UnityEngine;
 /// </summary>
 public class TObjectData
 {
+    // Member id; ObjectPools keys its buckets by it, and 0 stands for no data.
+    public int id;
+
     public TObjectData()
     {
     }

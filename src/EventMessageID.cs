@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of a CEventMessage.
+/// </summary>
+public enum EventMessageID
+{
+	None
+}

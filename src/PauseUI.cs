@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PauseUI : MonoBehaviour {
+
+	public void ShowUI() {
+		gameObject.SetActive(true);
+	}
+	public void HideUI() {
+		gameObject.SetActive(false);
+	}
+}
