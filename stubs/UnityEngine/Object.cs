@@ -74,7 +74,7 @@ namespace UnityEngine
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
-					if (serialized && !field.IsInitOnly && !field.IsNotSerialized && IsSerializable(field.FieldType))
+					if (serialized && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializable(field.FieldType))
 						field.SetValue(to, CloneValue(field.GetValue(from), field.FieldType, map, depth));
 				}
 			}
@@ -90,7 +90,7 @@ namespace UnityEngine
 				return IsSerializable(type.GetGenericArguments()[0]);
 			// Other [Serializable] types of the game or the stand-ins; the framework's collections and
 			// delegates are not serialized by the engine.
-			return type.IsSerializable && !type.IsAbstract && !type.FullName.StartsWith("System.");
+			return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !type.FullName.StartsWith("System.");
 		}
 
 		static object CloneValue(object value, Type type, Dictionary<object, object> map, int depth)
