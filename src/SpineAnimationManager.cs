@@ -7,8 +7,6 @@ using UnityEngine;
 public class SpineAnimationManager : MonoBehaviour
 {
 	private SkeletonAnimation m_skeletonAnimation = null;
-	private string m_animationName = string.Empty;
-	private bool m_loop = false;
 
 	/// <summary>
 	/// Set and cleared by the states; run once when the non-looping animation last played ends.
@@ -39,19 +37,15 @@ public class SpineAnimationManager : MonoBehaviour
 	//----------------------------------------------------- Methods ---------------------------------------------------
 	public void CrossFadeAuto(string name, bool loop, float speed)
 	{
-		m_animationName = name;
-		m_loop = loop;
 		skeletonAnimation.SetAnimation(name, loop, speed);
 	}
 
+	/// <summary>
+	/// The skeleton raises Complete only for the non-looping animation it is playing, so a replaced
+	/// animation never ends here.
+	/// </summary>
 	private void _OnComplete(string name)
 	{
-		// An end of an animation that has since been replaced is ignored.
-		if (m_loop || name != m_animationName)
-		{
-			return;
-		}
-
 		if (EndEventTrigger != null)
 		{
 			EndEventTrigger();
