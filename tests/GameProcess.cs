@@ -59,6 +59,14 @@ public sealed class GameProcess : IDisposable
 	}
 
 	/// <summary>
+	/// A found pixel at least margin pixels inside the 640x1136 screen.
+	/// </summary>
+	public static bool OnScreen(int[] pixel, int margin)
+	{
+		return pixel != null && pixel[0] > margin && pixel[0] < 640 - margin && pixel[1] > margin && pixel[1] < 1136 - margin;
+	}
+
+	/// <summary>
 	/// Waits in short steps until a unit of that kind walks inside the screen, and taps it.
 	/// </summary>
 	public List<string> TapFirst(string kind)
@@ -66,7 +74,7 @@ public sealed class GameProcess : IDisposable
 		for (int i = 0; i < 100; i++)
 		{
 			int[] pixel = Find(Screen("wait 0.2"), kind);
-			if (pixel != null && pixel[0] > 40 && pixel[0] < 600 && pixel[1] > 40 && pixel[1] < 1096)
+			if (OnScreen(pixel, 40))
 				return Send("tap " + pixel[0] + " " + pixel[1]);
 		}
 		throw new InvalidOperationException("no " + kind + " came on screen");

@@ -109,14 +109,14 @@ public class GameTests
 			{
 				string screen = game.Screen("wait 0.1");
 				int[] carpenter = GameProcess.Find(screen, "carpenter");
-				if (carpenter != null && carpenter[0] > 40 && carpenter[0] < 600 && carpenter[1] > 40 && carpenter[1] < 1096)
+				if (GameProcess.OnScreen(carpenter, 40))
 				{
 					game.Send("tap " + carpenter[0] + " " + carpenter[1]);
 					Assert.Matches(@" End \| Result: (\d+), \1, miss \|", game.Screen("wait 0.1"));
 					return;
 				}
 				int[] thief = GameProcess.Find(screen, "thief");
-				if (thief != null && thief[0] > 20 && thief[0] < 620 && thief[1] > 20 && thief[1] < 1116)
+				if (GameProcess.OnScreen(thief, 20))
 					game.Send("tap " + thief[0] + " " + thief[1]);
 				Assert.DoesNotContain(" End | ", screen);
 			}
