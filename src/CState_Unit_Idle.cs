@@ -22,6 +22,7 @@ public class CState_Unit_Idle : CState_Unit_Base
 
 	public override void OnUpdate()
 	{
+		m_stateTimer += Time.deltaTime;
 		if (m_stateTimer > m_stateTime) {
 			stateStepID = STATE_STEP.STATE_STEP_END;
 		}

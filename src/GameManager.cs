@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
 		StartCoroutine(_init());
 	}
 	
-	private void OnDestory() {
+	private void OnDestroy() {
 		s_instance = null;
 	}
 

@@ -49,8 +49,6 @@ public class NativeGameCenterManager
 		}
 	}
 
-	private static UnionAssets.FLE.DataEventHandlerFunction OnLeaderBoardsLoaded;
-
 	private string[]	LEADERBOARD_IDS 			= new string[]  { "YOUR_LEADERBOARD_ID" };
 
 	private bool	m_inited		= false;
@@ -131,6 +129,8 @@ public class NativeGameCenterManager
 	/// </summary>
 	public void GetScore( System.Action<GameScore> CallBack, int index = 0 )
 	{
+		// Each call has its own handler, so one still waiting for its load is not replaced.
+		UnionAssets.FLE.DataEventHandlerFunction OnLeaderBoardsLoaded = null;
 		OnLeaderBoardsLoaded = delegate(UnionAssets.FLE.CEvent e) {
 			// The handler removes itself first, so later loads started elsewhere do not call this
 			// callback again.

@@ -207,8 +207,9 @@ public class SoundManager : MonoBehaviour
 				ActiveSoundInfo info = m_activeSoundInfo[audioClip];
 				if (info.activeSoundObjList.Count > 0) 
 				{
-					// This only stops the most recently used voice for the clip, not all of them.
-					info.activeSoundObjList [info.index].StopSound();
+					// This only stops the most recently used voice for the clip, not all of them. An
+					// index left beyond the end by an ended voice means the last one in the list.
+					info.activeSoundObjList [Mathf.Min (info.index, info.activeSoundObjList.Count - 1)].StopSound();
 				}
 			}
 		}

@@ -28,6 +28,47 @@ public class ScriptTests : IDisposable
 		Engine.Frame(FrameTime);
 	}
 
+	static void Wait(float seconds)
+	{
+		for (int i = 0; i < Mathf.RoundToInt(seconds / FrameTime); i++)
+			Engine.Frame(FrameTime);
+	}
+
+	[Fact]
+	public void AnIdleUnitWaitsItsTimeThenWalksOn()
+	{
+		Scene.Build();
+		Wait(3f);
+		UICamera.Click("PopupClose");
+		UICamera.Click("Start");
+		Wait(2f);
+		TObject unit = ObjectPools.Instance.activeObjects[ObjectType.Unit][0][0];
+		Assert.Equal(FSM_STATE.FSM_STATE_ID_MOVE, unit.currentState);
+
+		CFSM.SendFSMMessage(unit, FSM_INPUT.FSM_INPUT_ID_IDLE, 0.5f);
+		Wait(0.3f);
+		Assert.Equal(FSM_STATE.FSM_STATE_ID_IDLE, unit.currentState);
+		Wait(0.4f);
+		Assert.Equal(FSM_STATE.FSM_STATE_ID_MOVE, unit.currentState);
+	}
+
+	[Fact]
+	public void StoppingAClipAfterAnEarlierVoiceEndedStopsTheLatestVoice()
+	{
+		Scene.Build();
+		Wait(0.1f);
+		string name = SoundManager.effectSoundName.main_btn.ToString();
+		SoundObject first = SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, name);
+		Wait(0.1f);
+		SoundObject second = SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, name);
+		Wait(0.25f);
+		Assert.False(first.GetComponent<AudioSource>().isPlaying);
+		Assert.True(second.GetComponent<AudioSource>().isPlaying);
+
+		SoundManager.instance.StopSound(SoundManager.SoundType.effect, name);
+		Assert.False(second.GetComponent<AudioSource>().isPlaying);
+	}
+
 	[Fact]
 	public void NamedBannersShowAndHideByNameAndAllAtOnceAndTheInterstitialOpens()
 	{
@@ -56,7 +97,9 @@ public class ScriptTests : IDisposable
 			"[ads] banner hidden (UpperCenter, SMART_BANNER)", "[ads] banner shown (UpperCenter, SMART_BANNER)",
 			"[ads] banner hidden (UpperCenter, SMART_BANNER)", "[ads] banner hidden (10, 20, BANNER)",
 			"[ads] banner shown (UpperCenter, SMART_BANNER)", "[ads] banner shown (10, 20, BANNER)",
-			"[ads] interstitial shown" }, output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+			"[ads] interstitial shown" }, Array.FindAll(output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries),
+			// The start-up's own bottom banner, left in the ads manager by an earlier scene in this process.
+			line => !line.Contains("LowerCenter")));
 	}
 
 	[Fact]
