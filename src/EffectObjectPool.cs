@@ -88,7 +88,7 @@ public class EffectObjectPool : MonoBehaviour
 			return null;
 		}
 
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		go.transform.parent = transform;
 		// Hidden directly: ParticleEffect.HideObject does nothing while it is not shown.
 		go.SetActive(false);

@@ -94,7 +94,7 @@ public class PlayerPrefsManager
     {
         musicOn = isON ? 1 : 0;
         
-        PlayerPrefs.SetInt("MusicOn", (int)musicOn);
+        PlayerPrefs.SetInt("MusicOn", musicOn);
     }
 
     public static void RemovePlayerPrefs()

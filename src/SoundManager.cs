@@ -66,7 +66,7 @@ public class SoundManager : MonoBehaviour
 		if (s_instance == null) 
 		{
 			GameObject soundManagerAsset	= ResourcesManager.LoadAsset<GameObject>("Sound/SoundManager");
-			GameObject go					= Instantiate(soundManagerAsset) as GameObject;
+			GameObject go					= Instantiate(soundManagerAsset);
 			s_instance						= go.GetComponent <SoundManager> ();
 		}
 	}
@@ -176,7 +176,7 @@ public class SoundManager : MonoBehaviour
 		for (int i = 0; i < 10; i++) 
 		{
 			GameObject obj	= ResourcesManager.LoadAsset<GameObject>("Sound/SoundObject");
-			GameObject go	= Instantiate(obj) as GameObject;
+			GameObject go	= Instantiate(obj);
 			go.transform.parent = soundSourcePool.transform;
 			go.transform.localPosition = Vector3.zero;
 			m_soundObjectPool.Enqueue(go.GetComponent<SoundObject>());
@@ -192,7 +192,7 @@ public class SoundManager : MonoBehaviour
 		}
 
 		GameObject obj	= ResourcesManager.LoadAsset<GameObject>("Sound/SoundObject");
-		GameObject go	= Instantiate(obj) as GameObject;
+		GameObject go	= Instantiate(obj);
 		go.transform.parent = soundSourcePool.transform;
 		go.transform.localPosition = Vector3.zero;
 		return go.GetComponent<SoundObject>();

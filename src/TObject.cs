@@ -175,7 +175,7 @@ public class TObject : MonoBehaviour
         switch (objectType)
         {
             case ObjectType.Unit:
-                GameObject go = Instantiate(ResourcesManager.LoadAsset<GameObject>(string.Format("Unit/{0}", objectType.ToString()))) as GameObject;
+                GameObject go = Instantiate(ResourcesManager.LoadAsset<GameObject>(string.Format("Unit/{0}", objectType.ToString())));
                 tObject = go.GetComponent<Unit>();
                 break;
         }

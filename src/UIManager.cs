@@ -35,15 +35,15 @@ public class UIManager : MonoBehaviour {
 
         // A screen narrower than 640:1136 gets a taller root. For example, 720x1280 gives
         // 640*1280/720 = 1137.78, floored to 1137.
-        if (((float)Screen.width / (float)Screen.height) < (ManualWidth / ManualHeight)) {
+        if (((float)Screen.width / Screen.height) < (ManualWidth / ManualHeight)) {
 			h = Mathf.RoundToInt((Screen.width * (ManualHeight / ManualWidth)) / Screen.height * 1000f) / 1000f;
 			y = (1f - h) / 2;
-			root.manualHeight = Mathf.FloorToInt(Mathf.Max(ManualHeight, (ManualHeight * (ManualWidth / (Screen.width * (ManualHeight / (float)Screen.height)))))); 
+			root.manualHeight = Mathf.FloorToInt(Mathf.Max(ManualHeight, (ManualHeight * (ManualWidth / (Screen.width * (ManualHeight / Screen.height)))))); 
 		} else {
 			w = Mathf.RoundToInt((Screen.height * (ManualWidth / ManualHeight)) / Screen.width * 1000f) / 1000f;
 			x = (1f - w) / 2;
 			// A wider screen gets a wider root. For example, 768x1024 gives 1136*768/1024 = 852.
-			root.manualWidth = Mathf.FloorToInt(Mathf.Max(ManualWidth, (ManualWidth * (ManualHeight / (Screen.height * (ManualWidth / (float)Screen.width)))))); 
+			root.manualWidth = Mathf.FloorToInt(Mathf.Max(ManualWidth, (ManualWidth * (ManualHeight / (Screen.height * (ManualWidth / Screen.width)))))); 
 		}
 
 	}
