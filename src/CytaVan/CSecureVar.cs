@@ -64,28 +64,28 @@ namespace CytaVan
 			case 1 :
 				if (typeof(T).Equals(typeof(bool)))
 				{
-					return this.ConvertBool(acBuff);;
+					return this.ConvertBool(acBuff);
 				} else
 				{
-					return this.ConvertInt16(acBuff);;
+					return this.ConvertInt16(acBuff);
 				}
 			case 2 :
 				return this.ConvertInt16(acBuff);
 			case 4 :
 				if (typeof(T).Equals(typeof(float)))
 				{
-					return this.ConvertFloat(acBuff);;
+					return this.ConvertFloat(acBuff);
 				} else
 				{
-					return this.ConvertInt32(acBuff);;
+					return this.ConvertInt32(acBuff);
 				}
 			case 8 :
 				if (typeof(T).Equals(typeof(double)))
 				{
-					return this.ConvertDouble(acBuff);;
+					return this.ConvertDouble(acBuff);
 				} else
 				{
-					return this.ConvertInt64(acBuff);;
+					return this.ConvertInt64(acBuff);
 				}
 			default :
 				return this.ConvertInt64(acBuff);
