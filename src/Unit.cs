@@ -257,8 +257,8 @@ public class Unit : TObject
 			moveTimer += Time.deltaTime * moveMaxSpeed;
 			if (moveTimer > 2.0f) 
 			{
-				EffectObject foorObj = EffectObjectPool.Instance.ShowObject (EffectType.Foot);
-				foorObj.cachedTransform.position = movePosition;
+				EffectObject footObj = EffectObjectPool.Instance.ShowObject (EffectType.Foot);
+				footObj.cachedTransform.position = movePosition;
 				moveTimer = 0.0f;
 			} 
 
