@@ -3,7 +3,7 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 8, each through the host example as a player drives it.
+/// The game's screens and runs, each through the host example as a player drives it.
 /// </summary>
 public class GameTests
 {

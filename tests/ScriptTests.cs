@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 12 and the rules the runs rest on, each on the game's own classes in this process,
-/// one after another on a fresh engine.
+/// Ads calls, touch axes, secure values, UI fitting and the rules the runs rest on, each on the
+/// game's own classes in this process, one after another on a fresh engine.
 /// </summary>
 public class ScriptTests : IDisposable
 {
