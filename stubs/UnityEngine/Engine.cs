@@ -162,15 +162,6 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine coroutine in s_coroutines)
-			{
-				if (coroutine.m_owner == owner)
-					coroutine.isDone = true;
-			}
-		}
-
 		internal static void StopInactiveCoroutines()
 		{
 			foreach (Coroutine coroutine in s_coroutines)
@@ -287,7 +278,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 

@@ -257,11 +257,6 @@ namespace UnityEngine
 		{
 			return Engine.StartCoroutine(this, routine);
 		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
 	}
 
 	/// <summary>
@@ -311,16 +306,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return m_children[index];
-		}
-
-		public Transform Find(string childName)
-		{
-			foreach (Transform child in m_children)
-			{
-				if (child.gameObject.name == childName)
-					return child;
-			}
-			return null;
 		}
 	}
 }

@@ -273,7 +273,6 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
