@@ -13,7 +13,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const float FrameTime = 1f / 30f;
+	public const float FrameTime = 1f / 30f;
 
 	public static int Main()
 	{
@@ -31,6 +31,16 @@ public static class Program
 		return 0;
 	}
 
+	/// <summary>
+	/// Runs frames of FrameTime for that many seconds.
+	/// </summary>
+	public static void Wait(float seconds)
+	{
+		int frames = (int)Math.Round(seconds / FrameTime);
+		for (int i = 0; i < frames; i++)
+			Engine.Frame(FrameTime);
+	}
+
 	static bool Run(string[] words)
 	{
 		switch (words[0])
@@ -38,9 +48,7 @@ public static class Program
 			case "wait":
 				if (words.Length != 2)
 					return false;
-				int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameTime);
-				for (int i = 0; i < frames; i++)
-					Engine.Frame(FrameTime);
+				Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 				return true;
 			case "tap":
 				if (words.Length != 3)

@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class ScriptTests : IDisposable
 {
-	const float FrameTime = 1f / 30f;
-
 	public ScriptTests()
 	{
 		Engine.Reset();
@@ -25,30 +23,24 @@ public class ScriptTests : IDisposable
 	static void TouchFrame(TouchPhase phase, float x, float y)
 	{
 		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x, y), phase = phase });
-		Engine.Frame(FrameTime);
-	}
-
-	static void Wait(float seconds)
-	{
-		for (int i = 0; i < Mathf.RoundToInt(seconds / FrameTime); i++)
-			Engine.Frame(FrameTime);
+		Engine.Frame(Program.FrameTime);
 	}
 
 	[Fact]
 	public void AnIdleUnitWaitsItsTimeThenWalksOn()
 	{
 		Scene.Build();
-		Wait(3f);
+		Program.Wait(3f);
 		UICamera.Click("PopupClose");
 		UICamera.Click("Start");
-		Wait(2f);
+		Program.Wait(2f);
 		TObject unit = ObjectPools.Instance.activeObjects[ObjectType.Unit][0][0];
 		Assert.Equal(FSM_STATE.FSM_STATE_ID_MOVE, unit.currentState);
 
 		CFSM.SendFSMMessage(unit, FSM_INPUT.FSM_INPUT_ID_IDLE, 0.5f);
-		Wait(0.3f);
+		Program.Wait(0.3f);
 		Assert.Equal(FSM_STATE.FSM_STATE_ID_IDLE, unit.currentState);
-		Wait(0.4f);
+		Program.Wait(0.4f);
 		Assert.Equal(FSM_STATE.FSM_STATE_ID_MOVE, unit.currentState);
 	}
 
@@ -56,12 +48,12 @@ public class ScriptTests : IDisposable
 	public void StoppingAClipAfterAnEarlierVoiceEndedStopsTheLatestVoice()
 	{
 		Scene.Build();
-		Wait(0.1f);
+		Program.Wait(0.1f);
 		string name = SoundManager.effectSoundName.main_btn.ToString();
 		SoundObject first = SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, name);
-		Wait(0.1f);
+		Program.Wait(0.1f);
 		SoundObject second = SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, name);
-		Wait(0.25f);
+		Program.Wait(0.25f);
 		Assert.False(first.GetComponent<AudioSource>().isPlaying);
 		Assert.True(second.GetComponent<AudioSource>().isPlaying);
 
@@ -157,7 +149,7 @@ public class ScriptTests : IDisposable
 		GameObject go = new GameObject("UI Root");
 		UIRoot root = go.AddComponent<UIRoot>();
 		go.AddComponent<UIManager>();
-		Engine.Frame(FrameTime);
+		Engine.Frame(Program.FrameTime);
 		Assert.Equal(manualWidth, root.manualWidth);
 		Assert.Equal(manualHeight, root.manualHeight);
 	}
@@ -175,7 +167,7 @@ public class ScriptTests : IDisposable
 		respawn.nomalPatterns.Add(nomal);
 		respawn.hardPatterns.Add(hard);
 		respawn.hellPatterns.Add(hell);
-		Engine.Frame(FrameTime);
+		Engine.Frame(Program.FrameTime);
 		respawn.Init();
 
 		GuideLine[] expected = { easy, nomal, hard, hell, hell };
@@ -201,7 +193,7 @@ public class ScriptTests : IDisposable
 		prefab.AddComponent<SpineAnimationManager>();
 		prefab.AddComponent<Unit>();
 		ObjectPools pools = new GameObject("ObjectPools").AddComponent<ObjectPools>();
-		Engine.Frame(FrameTime);
+		Engine.Frame(Program.FrameTime);
 		pools.StartCoroutine(pools.Init());
 
 		List<TObject> units = pools.objectPools[ObjectType.Unit][0];
